@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 
 namespace PriviZo.UILib
 {
@@ -61,9 +62,53 @@ namespace PriviZo.UILib
             GC.SuppressFinalize(this);
         }
 
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposed)
+            {
+                return;
+            }
+            if (disposing && imageData != null)
+            {
+                imageData.Dispose();
+            }
+            disposed = true;
+        }
+
+        private void LoadImage(Image image)
+        {
+            imageData = image;
+        }
+
+        private void LoadImage()
+        {
+            imageData = ReadFile(imageFilePath);
+        }
+
+        /// <summary>
+        /// Reads the whole file before making the picture, so the file is not kept locked while the
+        /// picture lives; a file that holds no picture throws.
+        /// </summary>
+        internal static Image ReadFile(string fileName)
+        {
+            return Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName)));
+        }
+
         public bool IsSelected
         {
             get { return isSelected; }
+            set
+            {
+                if (isSelected == value)
+                {
+                    return;
+                }
+                isSelected = value;
+                if (PropertyChanged != null)
+                {
+                    PropertyChanged(this, new PropertyChangedEventArgs("IsSelected"));
+                }
+            }
         }
     }
 }

@@ -74,14 +74,24 @@ namespace PriviZo.UILib
             get { return mImageList.ImageSize; }
         }
         
-        private Image mLoading;
+        private Image mLoading = Properties.Resources.None;
         /// <summary>
         /// 设置或获取默认的图片。
         /// </summary>
         [Category("ImageListView")]
         [Description("设置或获取默认的图片。")]
         [DefaultValue(null)]
-        public Image LoadingImage { get; set; }
+        public Image LoadingImage
+        {
+            get { return mLoading; }
+            set
+            {
+                mLoading = value;
+                // Every item without a picture of its own shows index 0.
+                mImageList.Images[0] = value;
+                Invalidate();
+            }
+        }
 
         /// <summary>
         /// 获取列表的项集合。
@@ -105,7 +115,12 @@ namespace PriviZo.UILib
         [Category("ImageListView")]
         [Description("获取列表的第一个可见项。")]
         [Browsable(false)]
-        public ImageListViewItem FirstVisibleItem { get; }
+        public ImageListViewItem FirstVisibleItem
+        {
+            get { return mFirstVisibleItem; }
+        }
+
+        private ImageListViewItem mLastVisibleItem;
 
         /// <summary>
         /// 获取列表控件的最后一个可见项。
@@ -113,7 +128,10 @@ namespace PriviZo.UILib
         [Category("ImageListView")]
         [Description("获取列表控件的最后一个可见项。")]
         [Browsable(false)]
-        public ImageListViewItem LastVisibleItem { get; }
+        public ImageListViewItem LastVisibleItem
+        {
+            get { return mLastVisibleItem; }
+        }
 
         private bool mKeepScale = true;
         /// <summary>
@@ -135,7 +153,18 @@ namespace PriviZo.UILib
         [Description("获取选中项。")]
         [DefaultValue(null)]
         [Browsable(false)]
-        public List<ImageListViewItem> SelectedItems { get; }
+        public new List<ImageListViewItem> SelectedItems
+        {
+            get
+            {
+                List<ImageListViewItem> items = new List<ImageListViewItem>();
+                foreach (int index in SelectedIndices)
+                {
+                    items.Add(mItems[index]);
+                }
+                return items;
+            }
+        }
 
         private bool mShowDragImage;
 
@@ -198,6 +227,18 @@ namespace PriviZo.UILib
             return AddImage(image, KeepScale);
         }
 
+        /// <summary>
+        /// Adds an item showing a thumbnail of image, or the loading image for null.
+        /// </summary>
+        public ImageListViewItem AddImage(Image image, bool keepScale)
+        {
+            ImageListViewItem item = new ImageListViewItem(this, 0);
+            mItems.Add(item);
+            item.SetImage(image, keepScale);
+            VirtualListSize = mItems.Count;
+            return item;
+        }
+
         public ImageListViewItem NewImageListViewItem()
         {
             // Creates an item with no image of its own.
@@ -212,7 +253,14 @@ namespace PriviZo.UILib
         {
             if (!isLoading)
             {
+                // Items leave through ImageItems; the list view follows their number here.
+                bool removed = mItems.Count < VirtualListSize;
+                VirtualListSize = mItems.Count;
                 this.Invalidate();
+                if (removed && AfterItemRemoved != null)
+                {
+                    AfterItemRemoved(this, EventArgs.Empty);
+                }
             }
         }
 
@@ -224,7 +272,102 @@ namespace PriviZo.UILib
         }
         #endregion
 
+        #region Internal Method
+
+        /// <summary>
+        /// Makes the item's thumbnail of image, fitted into ImageSize (keeping its aspect when
+        /// keepScale, else stretched), and shows it; null brings back the loading image.
+        /// </summary>
+        internal void SetThumbnail(ImageListViewItem item, Image image, bool keepScale)
+        {
+            if (image == null)
+            {
+                item.Thumbnail = null;
+                item.InternalItem.ImageIndex = 0;
+            }
+            else
+            {
+                Bitmap thumbnail = new Bitmap(ImageSize.Width, ImageSize.Height);
+                Rectangle bounds = new Rectangle(Point.Empty, ImageSize);
+                using (Graphics g = Graphics.FromImage(thumbnail))
+                {
+                    g.DrawImage(image, keepScale ? ImageViewer.FitRectangle(image.Size, bounds) : bounds);
+                }
+                item.Thumbnail = thumbnail;
+                if (item.HasImage)
+                {
+                    mImageList.Images[item.InternalItem.ImageIndex] = thumbnail;
+                }
+                else
+                {
+                    mImageList.Images.Add(thumbnail);
+                    item.InternalItem.ImageIndex = mImageList.Images.Count - 1;
+                }
+            }
+            Invalidate();
+        }
+        #endregion
+
+        #region Virtual items
+
+        protected override void OnRetrieveVirtualItem(RetrieveVirtualItemEventArgs e)
+        {
+            e.Item = mItems[e.ItemIndex].InternalItem;
+            base.OnRetrieveVirtualItem(e);
+        }
+
+        /// <summary>
+        /// The list view asks for the items it is about to show: they are the visible ones.
+        /// </summary>
+        protected override void OnCacheVirtualItems(CacheVirtualItemsEventArgs e)
+        {
+            base.OnCacheVirtualItems(e);
+            if (e.EndIndex >= mItems.Count)
+            {
+                return;
+            }
+            mLastVisibleItem = mItems[e.EndIndex];
+            if (mFirstVisibleItem != mItems[e.StartIndex])
+            {
+                mFirstVisibleItem = mItems[e.StartIndex];
+                if (FirstVisibleItemChanged != null)
+                {
+                    FirstVisibleItemChanged(this, EventArgs.Empty);
+                }
+            }
+        }
+        #endregion
+
         #region Draws and drops
+
+        /// <summary>
+        /// Drags the selected items; with ShowDragImage the dragged item's thumbnail follows the
+        /// cursor until the drag ends.
+        /// </summary>
+        protected override void OnItemDrag(ItemDragEventArgs e)
+        {
+            base.OnItemDrag(e);
+            if (mShowDragImage)
+            {
+                ListViewItem dragged = (ListViewItem)e.Item;
+                ghostImage = new GhostImage(mImageList.Images[dragged.ImageIndex], FindForm());
+            }
+            DoDragDrop(SelectedItems, DragDropEffects.Copy | DragDropEffects.Move);
+            if (ghostImage != null)
+            {
+                ghostImage.Dispose();
+                ghostImage = null;
+            }
+        }
+
+        protected override void OnGiveFeedback(GiveFeedbackEventArgs e)
+        {
+            base.OnGiveFeedback(e);
+            if (ghostImage != null)
+            {
+                ghostImage.Location = new Point(Cursor.Position.X + 8, Cursor.Position.Y + 8);
+            }
+        }
 
         protected override void OnDrawColumnHeader(DrawListViewColumnHeaderEventArgs e)
         {
@@ -307,7 +450,7 @@ namespace PriviZo.UILib
                 Size = new Size(image.Size.Width + 10, image.Size.Height + 10);
                 // Must follow the Size assignment because the path is built from ClientRectangle;
                 // all four corners get radius 5 and the Region clips the window to that shape.
-                border = ImageListView.RoundRect((RectangleF)ClientRectangle, 5f, 5f, 5f, 5f);
+                border = RoundedRectangle.Create(ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width, ClientRectangle.Height, 5);
                 this.Region = new Region(border);
                 // The size is captured before showing and applied again afterwards, so the show
                 // step cannot leave the window at a different size.

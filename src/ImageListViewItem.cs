@@ -18,6 +18,8 @@ namespace PriviZo.UILib
 
         private Image mThumbnail;
 
+        private Image mImage;
+
         #endregion
 
         #region Constructors
@@ -48,7 +50,11 @@ namespace PriviZo.UILib
         /// </summary>
         [Category("ImageListViewItem")]
         [Description("设置或获取项的图片。")]
-        public Image Image { get; set; }
+        public Image Image
+        {
+            get { return mImage; }
+            set { SetImage(value, owner.KeepScale); }
+        }
 
         /// <summary>
         /// 设置或获取图片所在的路径。该属性仅用于辅助储存图片位置，设置这个值并不加载图片。
@@ -75,7 +81,10 @@ namespace PriviZo.UILib
 
         [Browsable(false)]
 
-        public int Index { get; }
+        public int Index
+        {
+            get { return owner.ImageItems.IndexOf(this); }
+        }
 
         [Browsable(false)]
         public bool HasImage
@@ -92,7 +101,10 @@ namespace PriviZo.UILib
         }
         
         [Browsable(false)]
-        public ListViewItem ListViewItem { get; }
+        public ListViewItem ListViewItem
+        {
+            get { return mListViewItem; }
+        }
 
         internal ListViewItem InternalItem
         {
@@ -103,6 +115,15 @@ namespace PriviZo.UILib
         {
             // Write-only from outside; only this class can read the thumbnail.
             set { mThumbnail = value; }
+        }
+        #endregion
+
+        #region Internal Method
+
+        internal void SetImage(Image image, bool keepScale)
+        {
+            mImage = image;
+            owner.SetThumbnail(this, image, keepScale);
         }
         #endregion
     }

@@ -129,7 +129,7 @@ namespace PriviZo.UILib
         /// </summary>
         [Category("ImageScaner")]
         [Description("设置或获取导航区的高度。")]
-        public int NavigatorHight { get; set; }
+        public int NavigatorHight { get { return navigator.Height; } set { navigator.Height = value; } }
         /// <summary>
         /// 设置或获取导航区图片左滚的快捷键。
         /// </summary>
@@ -158,7 +158,7 @@ namespace PriviZo.UILib
         [Category("ImageScaner")]
         [Description("获取图片的数量。")]
         [Browsable(false)]
-        public int ImageCount { get; }
+        public int ImageCount { get { return navigator.Files.Count; } }
 
         /// <summary>
         /// 当导航区选择的图片发生更改时触发此事件。
@@ -248,6 +248,18 @@ namespace PriviZo.UILib
         /// The same one-time startup call as the other controls, so whichever of them is used first
         /// triggers it.
         /// </summary>
+        /// <summary>
+        /// Shows the navigator's selected file in the viewer.
+        /// </summary>
+        private void navigator_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            viewer.FileName = navigator.SelectedImageFileName;
+            if (SelectedIndexChanged != null)
+            {
+                SelectedIndexChanged(this, e);
+            }
+        }
+
         static ImageScanner()
         {
             PriviZo.Startup();

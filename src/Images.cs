@@ -17,6 +17,22 @@ namespace PriviZo.UILib
             Add(FilePath, false);
         }
 
+        /// <summary>
+        /// A file that holds no picture throws, and nothing is added.
+        /// </summary>
+        public void Add(string filePath, bool isSelect)
+        {
+            ImageItem item = new ImageItem(filePath, isSelect);
+            lock (lockObject)
+            {
+                imageList.Add(item);
+            }
+            if (ImageRefresh != null)
+            {
+                ImageRefresh(this, EventArgs.Empty);
+            }
+        }
+
         public int Count 
         {
             get { return imageList.Count; }

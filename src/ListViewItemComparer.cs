@@ -60,5 +60,22 @@ namespace PriviZo.UILib
         {
             this.m_orderByTag = orderByTag;
         }
+
+        /// <summary>
+        /// 比较两个ListViewItem：按Column列的文本，或按Tag；SortOrder.Descending时倒序，SortOrder.None时视为相等。
+        /// </summary>
+        public int Compare(object x, object y)
+        {
+            if (m_order == SortOrder.None)
+            {
+                return 0;
+            }
+            ListViewItem itemX = (ListViewItem)x;
+            ListViewItem itemY = (ListViewItem)y;
+            int result = m_orderByTag
+                ? Comparer.Default.Compare(itemX.Tag, itemY.Tag)
+                : string.Compare(itemX.SubItems[m_intcol].Text, itemY.SubItems[m_intcol].Text);
+            return m_order == SortOrder.Descending ? -result : result;
+        }
 	}
 }

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 namespace PriviZo.UILib 
@@ -49,5 +50,30 @@ namespace PriviZo.UILib
                 this.Invalidate();
             }
         }
+
+        /// <summary>
+        /// One horizontal line across the control at mid-height.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (pen != null)
+            {
+                pen.Dispose();
+            }
+            pen = new Pen(ForeColor, lineWidth);
+            pen.DashStyle = (DashStyle)lineStyle;
+            e.Graphics.DrawLine(pen, 0, Height / 2, Width, Height / 2);
+        }
+    }
+
+    /// <summary>
+    /// 线条的样式，与 DashStyle 的同名值相同。
+    /// </summary>
+    public enum LineStyle
+    {
+        Solid = 0,
+        Dash = 1,
+        Dot = 2
     }
 }
