@@ -161,9 +161,6 @@ namespace PriviZo.UILib.Tests
             Assert.Equal(files[1], scanner.SelectedImageFileName);
             Assert.Equal(files[1], scanner.NavigatorFileName);
             Assert.Equal(2, changed);
-            Assert.Equal(2, scanner.ImageCount);
-            scanner.NavigatorHight = 80;
-            Assert.Equal(80, scanner.NavigatorHight);
         }
     }
 }

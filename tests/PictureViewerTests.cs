@@ -13,7 +13,7 @@ namespace PriviZo.UILib.Tests
         /// </summary>
         class MouseViewer : PictureViewer
         {
-            public void Click(Point pt)
+            public void ClickAt(Point pt)
             {
                 OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0));
                 OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0));
@@ -26,7 +26,7 @@ namespace PriviZo.UILib.Tests
                 OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0));
             }
 
-            public void DoubleClick(Point pt)
+            public void DoubleClickAt(Point pt)
             {
                 OnMouseDoubleClick(new MouseEventArgs(MouseButtons.Left, 2, pt.X, pt.Y, 0));
             }
@@ -87,14 +87,14 @@ namespace PriviZo.UILib.Tests
             string changed = null;
             viewer.ImagesList[0].PropertyChanged += (sender, e) => changed = e.PropertyName;
 
-            viewer.Click(new Point(50, 50));
+            viewer.ClickAt(new Point(50, 50));
             Assert.Equal("IsSelected", changed);
             Assert.Equal(new[] { true, false, false }, Selection(viewer));
 
             viewer.MultiSelectMode = true;
-            viewer.Click(new Point(150, 50));
+            viewer.ClickAt(new Point(150, 50));
             Assert.Equal(new[] { true, true, false }, Selection(viewer));
-            viewer.Click(new Point(50, 50));
+            viewer.ClickAt(new Point(50, 50));
             Assert.Equal(new[] { false, true, false }, Selection(viewer));
         }
 
@@ -104,9 +104,9 @@ namespace PriviZo.UILib.Tests
             MouseViewer viewer = ThreePictures();
             int doubleClicks = 0;
             viewer.ImageDoubleClick += () => doubleClicks++;
-            viewer.DoubleClick(new Point(150, 150));
+            viewer.DoubleClickAt(new Point(150, 150));
             Assert.Equal(0, doubleClicks);
-            viewer.DoubleClick(new Point(150, 50));
+            viewer.DoubleClickAt(new Point(150, 50));
             Assert.Equal(1, doubleClicks);
         }
 
