@@ -99,6 +99,22 @@ namespace PriviZo.UILib.Tests
         }
 
         [Fact]
+        public void AClickRepaintsTheWholeViewerAwayFromTheFormsCorner()
+        {
+            MouseViewer viewer = ThreePictures();
+            viewer.Location = new Point(30, 20);
+            Rectangle invalidated = Rectangle.Empty;
+            viewer.Invalidated += (sender, e) => invalidated = e.InvalidRect;
+            using (Form form = new Form { ClientSize = new Size(400, 300) })
+            {
+                form.Controls.Add(viewer);
+                form.Show();
+                viewer.ClickAt(new Point(50, 50));
+                Assert.Equal(viewer.ClientRectangle, invalidated);
+            }
+        }
+
+        [Fact]
         public void ADoubleClickOnAPictureRaisesImageDoubleClick()
         {
             MouseViewer viewer = ThreePictures();
