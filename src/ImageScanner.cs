@@ -245,10 +245,6 @@ namespace PriviZo.UILib
             return navigator.GetFileNameAtIndex(index);
         }
         /// <summary>
-        /// The same one-time startup call as the other controls, so whichever of them is used first
-        /// triggers it.
-        /// </summary>
-        /// <summary>
         /// Shows the navigator's selected file in the viewer.
         /// </summary>
         private void navigator_SelectedIndexChanged(object sender, EventArgs e)
@@ -260,6 +256,10 @@ namespace PriviZo.UILib
             }
         }
 
+        /// <summary>
+        /// The same one-time startup call as the other controls, so whichever of them is used first
+        /// triggers it.
+        /// </summary>
         static ImageScanner()
         {
             PriviZo.Startup();
