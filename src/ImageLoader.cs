@@ -40,7 +40,7 @@ namespace PriviZo.UILib
         /// -1 means no index is requested.
         /// </summary>
         private int requireIndex = -1;
-        private LoadDirection direct = LoadDirection.Middle;
+        private LoadDirection direction = LoadDirection.Middle;
         private ImageListViewItem currentItem;
 
         public bool IsBusy
@@ -99,20 +99,20 @@ namespace PriviZo.UILib
                     above = requireIndex - 1;
                     noneAtBottom = false;
                     noneAtTop = false;
-                    direct = LoadDirection.Middle;
+                    direction = LoadDirection.Middle;
                 }
                 ImageListViewItem item;
-                if (noneAtTop || (!noneAtBottom && direct != LoadDirection.Up))
+                if (noneAtTop || (!noneAtBottom && direction != LoadDirection.Up))
                 {
                     item = NextItem(ref below, 1);
                     noneAtBottom = item == null;
-                    direct = LoadDirection.Up;
+                    direction = LoadDirection.Up;
                 }
                 else
                 {
                     item = NextItem(ref above, -1);
                     noneAtTop = item == null;
-                    direct = LoadDirection.Down;
+                    direction = LoadDirection.Down;
                 }
                 if (item != null)
                 {
